@@ -1,0 +1,32 @@
+/*
+ * At start, disables itself if the object has no GUIText; otherwise primes timeleft with
+ * updateInterval and clears the text.
+ */
+using UnityEngine;
+
+[System.Serializable]
+public class FPS : MonoBehaviour
+{
+    public float updateInterval = 0.5f;
+
+    float accum = 0;
+    int frames = 0;
+    float timeleft;
+
+    public virtual void Start()
+    {
+        if (!GetComponent<GUIText>())
+        {
+            print("FramesPerSecond needs a GUIText component!");
+            enabled = false;
+            return;
+        }
+
+        timeleft = updateInterval;
+        GetComponent<GUIText>().text = string.Empty;
+    }
+
+    public virtual void Update()
+    {
+    }
+}
