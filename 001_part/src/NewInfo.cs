@@ -348,7 +348,7 @@ public class NewInfo : MonoBehaviour {
 		
 		points += point_setting;
 		PlayerPrefs.SetInt("POINTS", points);
-		PlayerPrefs.SetInt("POINTS_TOTAL", PlayerPrefs.GetInt("POINTS_TOTAL")+points);
+		PlayerPrefs.SetInt("POINTS_TOTAL", PlayerPrefs.GetInt("POINTS_TOTAL")+point_setting);
 		
 		PlayerPrefs.SetInt("ANIMALS_HUNTED", PlayerPrefs.GetInt("ANIMALS_HUNTED")+1);
 		PlayerPrefs.SetInt("ANIMALS_HUNTED_TOTAL", PlayerPrefs.GetInt("ANIMALS_HUNTED_TOTAL")+1);

@@ -1,6 +1,6 @@
 /*
  * Manages a wolf's coat, health and death. On Start it may pick a random coat name and send it to
- * a child component of type k. Damage lowers health, shows floating numbers and spawns blood. When
+ * a child component of type TextureChanger. Damage lowers health, shows floating numbers and spawns blood. When
  * health runs out, Death spawns a ragdoll with the same coat, reports the type to the "Info"
  * object and destroys the wolf.
  */
@@ -29,11 +29,11 @@ public class AiBehaviorsGetHit : MonoBehaviour
     {
         // RandomRange with int bounds excludes the upper bound, so the suffix is 0, 1 or 2.
         if (wolf_Texture_random) wolf_Texture = "STANDARD_WOLF_" + UnityEngine.Random.RandomRange(0, 3);
-        if (!string.IsNullOrEmpty(wolf_Texture)) ((k)GetComponentInChildren(typeof(k))).SendMessage("ChangeTexture", wolf_Texture, SendMessageOptions.DontRequireReceiver);
+        if (!string.IsNullOrEmpty(wolf_Texture)) ((TextureChanger)GetComponentInChildren(typeof(TextureChanger))).SendMessage("ChangeTexture", wolf_Texture, SendMessageOptions.DontRequireReceiver);
     }
 
     public virtual void Update() {}
-    public virtual void Damage(int _damage)
+    public virtual void Damage(float _damage)
     {
         // Hits on a wolf that is already dead are ignored, so Death runs only once.
         if (!(health > 0)) return;
@@ -52,7 +52,7 @@ public class AiBehaviorsGetHit : MonoBehaviour
         if (ragdoll)
         {
             GameObject ragdollInstance = (GameObject)Instantiate(ragdoll, transform.position, transform.rotation);
-            if (!string.IsNullOrEmpty(wolf_Texture)) ((k)ragdollInstance.GetComponentInChildren(typeof(k))).ChangeTexture(wolf_Texture);
+            if (!string.IsNullOrEmpty(wolf_Texture)) ((TextureChanger)ragdollInstance.GetComponentInChildren(typeof(TextureChanger))).ChangeTexture(wolf_Texture);
         }
 
         GameObject.Find("Info").SendMessage("Hunt", type, SendMessageOptions.DontRequireReceiver);

@@ -4,8 +4,7 @@
  * stops acting. Idle and FreeWalk start a chase when the player comes within watchDistance unless
  * passive_flag is set; Move hands over to Attack in range, and Attack drops back to idle out of
  * range. Damage arrives by message, wakes nearby same-named animals through SameAnimal, and ends
- * in Death. characterController is assigned only in Main, so Main must have run before FreeWalk or
- * Move walks the animal.
+ * in Death. characterController is assigned in Start, before FreeWalk or Move walks the animal.
  */
 using UnityEngine;
 
@@ -106,6 +105,7 @@ public class Attack_Animal_AI : MonoBehaviour
     public virtual void Start() 
     {
         target = GameObject.FindGameObjectWithTag("Player").GetComponent(typeof(Transform)) as Transform;
+        characterController = GetComponent(typeof(CharacterController)) as CharacterController;
 
         animation.CrossFade(idleAnimation.name);
 
@@ -393,7 +393,7 @@ public class Attack_Animal_AI : MonoBehaviour
     }
 
 
-    public virtual void Damage(int _damage) 
+    public virtual void Damage(float _damage) 
     {
         // Hits on a dead animal or one already at zero health are ignored, so Death runs once.
         if (state == 4 || health <= 0)

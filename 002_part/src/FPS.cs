@@ -1,6 +1,7 @@
 /*
  * At start, disables itself if the object has no GUIText; otherwise primes timeleft with
- * updateInterval and clears the text.
+ * updateInterval and clears the text. Update then writes the frames per second counted over each
+ * interval.
  */
 using UnityEngine;
 
@@ -28,5 +29,17 @@ public class FPS : MonoBehaviour
 
     public virtual void Update()
     {
+        timeleft -= Time.deltaTime;
+        accum += Time.deltaTime;
+        frames++;
+
+        // Each interval shows the average frames per second over it and starts a new count.
+        if (timeleft <= 0)
+        {
+            GetComponent<GUIText>().text = (frames / accum).ToString("F2") + " FPS";
+            timeleft = updateInterval;
+            accum = 0;
+            frames = 0;
+        }
     }
 }

@@ -194,7 +194,7 @@ public class ThirdPersonController : MonoBehaviour
 		// Movement is always taken relative to the main camera.
 		cameraTransform = Camera.main.transform;
 		if (!string.IsNullOrEmpty(wolf_Texture))
-			((Wolf_Action)GetComponentInChildren(typeof(Wolf_Action))).SendMessage("ChangeTexture", wolf_Texture, SendMessageOptions.DontRequireReceiver);
+			((TextureChanger)GetComponentInChildren(typeof(TextureChanger))).SendMessage("ChangeTexture", wolf_Texture, SendMessageOptions.DontRequireReceiver);
 	}
 
 	public void SetStatus()
@@ -583,7 +583,7 @@ public class ThirdPersonController : MonoBehaviour
 				obj.tag = "Player";
 
 				if (!string.IsNullOrEmpty(wolf_Texture))
-					((Wolf_Action)obj.GetComponentInChildren(typeof(Wolf_Action))).ChangeTexture(wolf_Texture);
+					((TextureChanger)obj.GetComponentInChildren(typeof(TextureChanger))).ChangeTexture(wolf_Texture);
 
 				Destroy(gameObject);
 			}
@@ -943,9 +943,9 @@ public class ThirdPersonController : MonoBehaviour
 
 	public void Set_Texture(string name)
 	{
-		// Stores the name and sends it to the child Wolf_Action, the same way Awake does.
+		// Stores the name and sends it to the child TextureChanger, the same way Awake does.
 		wolf_Texture = name;
-		((Wolf_Action)GetComponentInChildren(typeof(Wolf_Action))).SendMessage("ChangeTexture", wolf_Texture, SendMessageOptions.DontRequireReceiver);
+		((TextureChanger)GetComponentInChildren(typeof(TextureChanger))).SendMessage("ChangeTexture", wolf_Texture, SendMessageOptions.DontRequireReceiver);
 	}
 
 	public void Main()

@@ -93,14 +93,14 @@ public class ThirdPersonController2 : MonoBehaviour
             NGUI_Joystic = (UIJoystick)(GameObject.FindWithTag("NGUI_JOYSTICK")).GetComponent("UIJoystick");
             //UIJoystic脚本を参照
             ((CharacterController)GetComponent(typeof(CharacterController))).detectCollisions = false;
-            // GetInt returns 0 when the key was never saved, so a fresh install uses animal 0.
-            animal = PlayerPrefs.GetInt("PLAYER_ANIMAL");
+            // The animal chosen on the status screen, whose levels Scene_Animals stores.
+            animal = PlayerPrefs.GetInt("SELECT_ANIMAL_CUR");
             SetStatus();
             cameraTransform = ((Transform)GameObject.Find("Camera").GetComponent(typeof(Transform)));
             cameraTransform = Camera.main.transform;
 
             if (!string.IsNullOrEmpty(wolf_Texture))
-                GetComponentInChildren<k>().SendMessage("ChangeTexture", wolf_Texture, SendMessageOptions.DontRequireReceiver);
+                GetComponentInChildren<TextureChanger>().SendMessage("ChangeTexture", wolf_Texture, SendMessageOptions.DontRequireReceiver);
         }
             
     }
@@ -369,7 +369,7 @@ public class ThirdPersonController2 : MonoBehaviour
                 // left behind.
                 o.tag = "Player";
                 if (!string.IsNullOrEmpty(wolf_Texture))
-                    o.GetComponentInChildren<k>().ChangeTexture(wolf_Texture);
+                    o.GetComponentInChildren<TextureChanger>().ChangeTexture(wolf_Texture);
                 Destroy(gameObject);
                 // Returning after Destroy keeps the death animation below from being played on a
                 // removed object; that clip plays only when no ragdoll is set.
@@ -485,6 +485,12 @@ public class ThirdPersonController2 : MonoBehaviour
         // The angle is measured in local space, in degrees, with positive meaning to the right, so
         // a target at local (1,0,1) gives 45.
         return Mathf.Atan2(relative.x, relative.z) * Mathf.Rad2Deg;
+    }
+
+    public virtual void Set_Texture(string name)
+    {
+        wolf_Texture = name;
+        GetComponentInChildren<TextureChanger>().SendMessage("ChangeTexture", wolf_Texture, SendMessageOptions.DontRequireReceiver);
     }
 
     public virtual void SetRun_Walk()

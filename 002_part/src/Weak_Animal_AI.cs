@@ -101,12 +101,12 @@ public class Weak_Animal_AI : MonoBehaviour
 		{
 			animal_type = Random.RandomRange(0,2);
 			
-			this.GetComponentInChildren<k>().ChangeTexture("Rabbit_"+animal_type);
+			this.GetComponentInChildren<TextureChanger>().ChangeTexture("Rabbit_"+animal_type);
 		}else if(type==5)
 		{
 			animal_type = Random.RandomRange(0,5);
 
-			this.GetComponentInChildren<k>().ChangeTexture("Chicken_Diffuse_"+animal_type);			
+			this.GetComponentInChildren<TextureChanger>().ChangeTexture("Chicken_Diffuse_"+animal_type);			
 		}
 		
 		CheckCarnivore_All();
@@ -469,7 +469,7 @@ public class Weak_Animal_AI : MonoBehaviour
 	{
 	}
  
-	public virtual void Damage (int _damage)
+	public virtual void Damage (float _damage)
 	{
 		if(_characterState ==CharacterState.Death||health<=0)return;		
 
@@ -510,11 +510,11 @@ public class Weak_Animal_AI : MonoBehaviour
 			{		
 				Debug.Log("============Rabbit_"+animal_type);
 				
-				animal.GetComponentInChildren<k>().ChangeTexture("Rabbit_"+animal_type);
+				animal.GetComponentInChildren<TextureChanger>().ChangeTexture("Rabbit_"+animal_type);
 				
 			}else if(type==5)
 			{
-				animal.GetComponentInChildren<k>().ChangeTexture("Chicken_Diffuse_"+animal_type);				
+				animal.GetComponentInChildren<TextureChanger>().ChangeTexture("Chicken_Diffuse_"+animal_type);				
 			}
 			
 			Destroy(gameObject);
