@@ -11,7 +11,6 @@ namespace UnityEngine
 	public static class Engine
 	{
 		internal static List<GameObject> objects = new List<GameObject>();
-		internal static bool makingPrefab;
 		static bool loading;
 		static List<Coroutine> routines = new List<Coroutine>();
 		static List<KeyValuePair<Object, float>> doomed = new List<KeyValuePair<Object, float>>();
@@ -68,11 +67,11 @@ namespace UnityEngine
 
 		public static void Run(float seconds) { for (int i = (int)Math.Round(seconds / 0.02f); i > 0 && !QuitRequested; i--) Step(); }
 
-		// One frame: Start, FixedUpdate and triggers, Update, animation, coroutines, OnGUI, destruction.
+		// One frame: Start, FixedUpdate and triggers, Update and animation at the frame's start time;
+		// then the frame's time passes, and coroutines, OnGUI and destruction see its end.
 		public static void Step()
 		{
 			Time.deltaTime = 0.02f * Time.timeScale;
-			Time.time += Time.deltaTime;
 			Time.frameCount++;
 			foreach (MonoBehaviour mb in Behaviours())
 				if (!mb.started && Live(mb)) { mb.started = true; Invoke(mb, "Start"); }
@@ -83,6 +82,7 @@ namespace UnityEngine
 			}
 			Each("Update");
 			foreach (Animation a in Active().SelectMany(g => g.GetComponents(typeof(Animation))).ToList()) ((Animation)a).Advance(Time.deltaTime);
+			Time.time += Time.deltaTime;
 			foreach (Coroutine r in routines.ToList()) if (Ready(r)) Advance(r);
 			routines.RemoveAll(r => r.done);
 			Drawn.Clear();
@@ -292,7 +292,7 @@ namespace UnityEngine
 		{
 			for (Type t = from.GetType(); t != typeof(Object); t = t.BaseType)
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-					if (!f.IsNotSerialized) f.SetValue(to, Remap(f.GetValue(from), map));
+					if ((f.Attributes & FieldAttributes.NotSerialized) == 0) f.SetValue(to, Remap(f.GetValue(from), map));
 		}
 
 		static object Remap(object value, Dictionary<object, object> map)

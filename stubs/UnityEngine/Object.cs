@@ -46,7 +46,7 @@ namespace UnityEngine
 		public int layer;
 
 		public GameObject() : this("New Game Object") { }
-		public GameObject(string name) : this(name, !Engine.makingPrefab) { }
+		public GameObject(string name) : this(name, true) { }
 		internal GameObject(string name, bool scene)
 		{
 			this.name = name;
