@@ -41,7 +41,7 @@ namespace UnityEngine
 			foreach (GameObject g in objects.ToList()) Kill(g);
 			objects.Clear(); routines.Clear(); doomed.Clear(); Drawn.Clear();
 			pendingLevel = null; pendingOp = null; ErrorCount = 0; QuitRequested = false;
-			Time.time = 0; Time.deltaTime = 0; Time.timeScale = 1; Time.frameCount = 0;
+			Time.time = 0; Time.deltaTime = 0; Time.timeScale = 1; Time.frameCount = 0; LightmapSettings.lightmapsMode = LightmapsMode.Single;
 			Application.level = ""; Screen.width = 960; Screen.height = 640;
 			Input.Clear(); Physics.Clear(); LightmapSettings.lightmaps = new LightmapData[0];
 			PlayerPrefs.Reload(); Random.seed = Setting("UNITY_RANDOM_SEED", 1);
