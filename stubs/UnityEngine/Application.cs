@@ -12,8 +12,8 @@ namespace UnityEngine
 	{
 		internal static string level = "";
 		public static string loadedLevelName { get { return level; } }
-		public static void LoadLevel(string name) { Engine.RequestLevel(name); }
-		public static AsyncOperation LoadLevelAsync(string name) { return Engine.RequestLevel(name); }
+		public static void LoadLevel(string name) { Engine.RequestLevel(name, false); }
+		public static AsyncOperation LoadLevelAsync(string name) { return Engine.RequestLevel(name, true); }
 		public static void Quit() { Engine.Quit(); }
 		public static void OpenURL(string url) { Engine.Print("OpenURL: " + url); }
 

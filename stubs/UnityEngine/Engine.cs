@@ -16,6 +16,7 @@ namespace UnityEngine
 		static List<KeyValuePair<Object, float>> doomed = new List<KeyValuePair<Object, float>>();
 		static string pendingLevel;
 		static AsyncOperation pendingOp;
+		static int pendingFrame;
 
 		// Where Debug output goes; the host prints it, a test may collect it.
 		public static Action<string> Output = Console.WriteLine;
@@ -89,7 +90,7 @@ namespace UnityEngine
 			Each("OnGUI");
 			foreach (var d in doomed.ToList())
 				if (d.Value <= Time.time + 1e-4f) { doomed.Remove(d); Kill(d.Key); }
-			if (pendingLevel != null)
+			if (pendingLevel != null && Time.frameCount >= pendingFrame)
 			{
 				string level = pendingLevel; AsyncOperation op = pendingOp;
 				pendingLevel = null; pendingOp = null;
@@ -106,9 +107,11 @@ namespace UnityEngine
 			QuitRequested = true;
 		}
 
-		internal static AsyncOperation RequestLevel(string name)
+		// A level loads at the end of the frame; an asynchronous load takes one frame more.
+		internal static AsyncOperation RequestLevel(string name, bool async)
 		{
 			pendingLevel = name;
+			pendingFrame = Time.frameCount + (async ? 1 : 0);
 			return pendingOp = new AsyncOperation();
 		}
 
