@@ -247,11 +247,13 @@ namespace UnityEngine
 		{
 			if (r.done) return false;
 			if (!r.owner || !r.owner.gameObject || !r.owner.gameObject.activeInHierarchy) { r.done = true; return false; }
+			// Whatever it waits for, a coroutine goes on in a later frame than the one it yielded in.
+			if (Time.frameCount <= r.frame) return false;
 			if (r.wait is WaitForSeconds) return Time.time >= r.resumeAt - 1e-4f;
 			if (r.wait is WWW www) return www.isDone;
 			if (r.wait is AsyncOperation op) return op.isDone;
 			if (r.wait is Coroutine c) return c.done;
-			return Time.frameCount > r.frame;
+			return true;
 		}
 
 		// ---- Instantiate and Destroy ----
