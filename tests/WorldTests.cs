@@ -52,6 +52,35 @@ public class WorldTests : Play
 		Assert.Equal(0, Engine.ErrorCount);
 	}
 
+	[Fact]
+	public void WalkingRabbitSeesOnlyWallsOnItsMask()
+	{
+		GameObject wall = null;
+		Weak_Animal_AI ai = null;
+		Scene(() =>
+		{
+			Player().transform.position = new Vector3(500, 0, 0);
+			GameObject rabbit = Obj("Rabbit", typeof(Weak_Animal_AI));
+			Obj("Body", typeof(SkinnedMeshRenderer)).transform.parent = rabbit.transform;
+			ai = rabbit.GetComponent<Weak_Animal_AI>();
+			ai.type = 1;
+			ai.raycastPoints = new[] { rabbit.transform };
+			ai.raycastMask = 1 << LayerMask.NameToLayer("Animal");
+			wall = Obj("Wall", typeof(BoxCollider));
+			wall.transform.position = new Vector3(0, 0, 5);
+			wall.layer = LayerMask.NameToLayer("Animal");
+		});
+		Run(0.02f);
+		ai._characterState = CharacterState.Walking;
+		Run(0.02f);
+		Assert.True(Get<bool>(ai, "moveRotation_Flag"));
+		// Facing the wall again, now on a layer outside the mask.
+		wall.layer = 0;
+		ai.transform.rotation = Quaternion.identity;
+		Run(0.02f);
+		Assert.False(Get<bool>(ai, "moveRotation_Flag"));
+	}
+
 	static Attack_Animal_AI Bear(string name, Vector3 at)
 	{
 		GameObject bear = Obj(name, typeof(Attack_Animal_AI), typeof(CharacterController), typeof(Animation));

@@ -98,7 +98,8 @@ namespace UnityEngine
 				Vector3 to = c.worldCenter - origin;
 				float along = Vector3.Dot(to, d), r = c.extent;
 				float miss = to.sqrMagnitude - along * along;
-				if (miss > r * r) continue;
+				// A ray that starts inside a collider does not see it.
+				if (miss > r * r || to.sqrMagnitude < r * r) continue;
 				float enter = along - (float)Math.Sqrt(r * r - miss);
 				if (enter <= distance && along + r >= 0) return true;
 			}
