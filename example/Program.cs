@@ -15,7 +15,8 @@ static class Program
 	static string scenes;
 	static readonly Dictionary<string, GameObject> named = new Dictionary<string, GameObject>();
 	static readonly HashSet<GameObject> prefabs = new HashSet<GameObject>();
-	static readonly Assembly[] assemblies = { typeof(Default).Assembly, typeof(UILabel).Assembly, typeof(GameObject).Assembly };
+	// Loads the game's and the plug-ins' assemblies, so that their types are found by name.
+	static readonly Assembly[] assemblies = { typeof(Default).Assembly, typeof(UILabel).Assembly };
 	static readonly CultureInfo inv = CultureInfo.InvariantCulture;
 
 	static int Main(string[] args)
@@ -99,13 +100,7 @@ static class Program
 		}
 	}
 
-	static Type TypeNamed(string name)
-	{
-		foreach (Assembly a in assemblies)
-			foreach (Type t in new[] { a.GetType(name), a.GetType("UnityEngine." + name) })
-				if (t != null) return t;
-		throw new ArgumentException("unknown type " + name);
-	}
+	static Type TypeNamed(string name) { return Engine.FindType(name) ?? throw new ArgumentException("unknown type " + name); }
 
 	static GameObject Find(string path)
 	{
@@ -145,9 +140,11 @@ static class Program
 
 	static int Layer(string s) { int n; return int.TryParse(s, out n) ? n : LayerMask.NameToLayer(s); }
 
+	static float[] Floats(string s) { return s.Split(',').Select(x => float.Parse(x, inv)).ToArray(); }
+
 	static Vector3 Vector(string s)
 	{
-		float[] v = s.Split(',').Select(x => float.Parse(x, inv)).ToArray();
+		float[] v = Floats(s);
 		return new Vector3(v[0], v[1], v.Length > 2 ? v[2] : 0);
 	}
 
@@ -207,7 +204,7 @@ static class Program
 		if (type == typeof(LayerMask)) return (LayerMask)text.Split('|').Aggregate(0, (m, l) => m | 1 << Layer(l));
 		if (type == typeof(Vector3)) return Vector(text);
 		if (type == typeof(Vector2)) return (Vector2)Vector(text);
-		float[] v = text.Split(',').Select(x => float.Parse(x, inv)).ToArray();
+		float[] v = Floats(text);
 		if (type == typeof(Color)) return new Color(v[0], v[1], v[2], v.Length > 3 ? v[3] : 1);
 		if (type == typeof(Rect)) return new Rect(v[0], v[1], v[2], v[3]);
 		throw new ArgumentException("cannot set a " + type.Name);

@@ -133,7 +133,7 @@ namespace UnityEngine
 			return (Object[])result;
 		}
 
-		internal static Type FindType(string name)
+		public static Type FindType(string name)
 		{
 			foreach (Assembly a in AppDomain.CurrentDomain.GetAssemblies())
 				foreach (Type t in new[] { a.GetType(name), a.GetType("UnityEngine." + name) })
