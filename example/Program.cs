@@ -148,14 +148,15 @@ static class Program
 		return new Vector3(v[0], v[1], v.Length > 2 ? v[2] : 0);
 	}
 
-	// PATH.Type.field: the object, its component of that type and the field or property.
+	// PATH.Type.member... or Type.member...: the last field or property reached.
 	static void Assign(string target, string text)
 	{
-		string[] parts = target.Split('.');
-		object owner = Owner(parts[0], parts[1]);
-		MemberInfo m = Member(owner.GetType(), parts[2]);
+		Type held;
+		string last;
+		object owner = Holder(target.Split('.'), out held, out last);
+		MemberInfo m = Member(held, last);
 		Type type = m is FieldInfo f ? f.FieldType : ((PropertyInfo)m).PropertyType;
-		object value = Parse(text, type);
+		object value = owner is GameObject && last == "layer" ? Layer(text) : Parse(text, type);
 		if (m is FieldInfo fi) fi.SetValue(owner, value); else ((PropertyInfo)m).SetValue(owner, value);
 	}
 
@@ -168,12 +169,34 @@ static class Program
 		return c;
 	}
 
+	// The engine type a path's first part names when it names no object, else null.
+	static Type Static(string path)
+	{
+		try { Find(path); return null; }
+		catch (ArgumentException) { return Engine.FindType(path); }
+	}
+
+	// What holds the path's last member: the component (or object) PATH.Type, or, when PATH names no
+	// object but a type, null for its static members; each member before the last is followed.
+	static object Holder(string[] parts, out Type type, out string last)
+	{
+		type = Static(parts[0]);
+		int first = type == null ? 2 : 1;
+		object o = type == null ? Owner(parts[0], parts[1]) : null;
+		type = type ?? o.GetType();
+		for (int i = first; i < parts.Length - 1; i++) type = (o = Get(Member(type, parts[i]), o) ?? throw new ArgumentException(parts[i] + " is null")).GetType();
+		last = parts.Length > first ? parts[parts.Length - 1] : null;
+		return o;
+	}
+
+	static object Get(MemberInfo m, object o) { return m is FieldInfo f ? f.GetValue(o) : ((PropertyInfo)m).GetValue(o); }
+
 	static MemberInfo Member(Type t, string name)
 	{
 		for (; t != null; t = t.BaseType)
 		{
-			MemberInfo m = (MemberInfo)t.GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
-				?? t.GetProperty(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.DeclaredOnly);
+			MemberInfo m = (MemberInfo)t.GetField(name, BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
+				?? t.GetProperty(name, BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.DeclaredOnly);
 			if (m != null) return m;
 		}
 		throw new ArgumentException("no field " + name);
@@ -192,7 +215,7 @@ static class Program
 		if (text.StartsWith("\"")) text = text.Trim('"').Replace("\\n", "\n");
 		if (text.StartsWith("@"))
 		{
-			GameObject g = text == "@null" ? null : Find(text.Substring(1));
+			GameObject g = text == "@null" ? null : Find(text.Substring(1).Trim('"'));
 			return g == null || type == typeof(GameObject) ? g : type == typeof(Transform) ? g.transform : (object)g.GetComponent(type);
 		}
 		if (typeof(UnityEngine.Object).IsAssignableFrom(type) && !typeof(Component).IsAssignableFrom(type) && type != typeof(GameObject)) return Asset(text, type);
@@ -236,24 +259,29 @@ static class Program
 	static void Print(string target)
 	{
 		string[] parts = target.Split('.');
-		if (parts.Length == 1)
+		if (parts.Length == 1 && Static(parts[0]) == null)
 		{
 			GameObject g = Find(parts[0]);
 			Console.WriteLine(g.name + " active=" + g.activeInHierarchy + " tag=" + g.tag + " layer=" + g.layer + " position=" + g.transform.position
 				+ " components=" + string.Join(",", g.GetComponents(typeof(Component)).Select(c => c.GetType().Name)));
 			return;
 		}
-		object owner = Owner(parts[0], parts[1]);
-		IEnumerable<MemberInfo> members = parts.Length > 2 ? new[] { Member(owner.GetType(), parts[2]) }
-			: owner.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public).Cast<MemberInfo>();
+		Type type;
+		string last;
+		object owner = Holder(parts, out type, out last);
+		IEnumerable<MemberInfo> members = last != null ? new[] { Member(type, last) }
+			: type.GetFields((owner == null ? BindingFlags.Static : BindingFlags.Instance) | BindingFlags.Public).Cast<MemberInfo>();
 		foreach (MemberInfo m in members)
-			Console.WriteLine(m.Name + "=" + Show(m is FieldInfo f ? f.GetValue(owner) : ((PropertyInfo)m).GetValue(owner)));
+			Console.WriteLine(m.Name + "=" + Show(Get(m, owner)));
 	}
 
+	// null, an engine object's name, a list's items, a value's own text or else its public fields.
 	static string Show(object v)
 	{
+		if (v == null) return "null";
 		if (v is UnityEngine.Object o) return o ? o.name : "null";
 		if (v is IEnumerable e && !(v is string)) return "[" + string.Join(" ", e.Cast<object>().Select(Show)) + "]";
-		return Convert.ToString(v, inv) ?? "null";
+		string s = Convert.ToString(v, inv);
+		return s != v.GetType().ToString() ? s : "{" + string.Join(" ", v.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public).Select(f => f.Name + "=" + Show(f.GetValue(v)))) + "}";
 	}
 }
