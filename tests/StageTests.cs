@@ -93,7 +93,7 @@ public class StageTests : Play
 			info.data_mission = new GameObject[0];
 			info.data_free = Obj("Free");
 			ui = Obj("GameUI");
-			GameObject joy = Obj("Joystick", typeof(UIJoystick)), attack = Obj("Button Attack");
+			GameObject joy = Obj("Joystick", typeof(UIJoystick)), attack = Obj("Button Attack", typeof(Button_Attack));
 			joy.tag = "NGUI_JOYSTICK";
 			joy.transform.parent = attack.transform.parent = ui.transform;
 			game.gameUI = ui;
@@ -207,12 +207,12 @@ public class StageTests : Play
 		Assert.Equal("Attack", GameObject.Find("Label Attack").GetComponent<UILabel>().text);
 		GameObject p = Hero(), rabbit = Rabbit(p.transform.position + Vector3.forward * 0.5f, 6);
 		Assert.False(cam.GetComponent<RadarSystem>().enabled);
-		p.SendMessage("AttackON");
+		game.button_Attack.SendMessage("OnPress", true);
 		Run(1);
 		Assert.True(cam.GetComponent<RadarSystem>().enabled);
 		Assert.Equal("Target", rabbit.tag);
 		Run(0.7f);
-		p.SendMessage("AttackOFF");
+		game.button_Attack.SendMessage("OnPress", false);
 		Assert.False(rabbit);
 		Assert.False(done.activeSelf);
 		Run(2.5f);
@@ -264,7 +264,7 @@ public class StageTests : Play
 		GameObject[] rabbits = Enumerable.Range(0, 3).Select(k => Rabbit(p.transform.position + new Vector3(0.3f * k, 0, 0.5f), 3)).ToArray();
 		Run(0.02f);
 		string[] skins = rabbits.Select(Skin).ToArray();
-		p.SendMessage("AttackON");
+		game.button_Attack.SendMessage("OnPress", true);
 		Run(0.6f);
 		Assert.Equal("3", GameObject.Find("FloatingText(Clone)").GetComponent<UILabel>().text);
 		Assert.NotNull(GameObject.Find("BloodEffect(Clone)"));
@@ -291,7 +291,7 @@ public class StageTests : Play
 		Vector3 reach = p.transform.position + Vector3.forward * 0.5f;
 		hare.GetComponent<Weak_Animal_AI>().maxRange = 10;
 		Run(1);
-		p.SendMessage("AttackON");
+		game.button_Attack.SendMessage("OnPress", true);
 		Run(0.6f);
 		Assert.Equal(3, hare.GetComponent<Weak_Animal_AI>().health);
 		Assert.Null(GameObject.Find("FloatingText(Clone)"));
