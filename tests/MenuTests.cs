@@ -5,13 +5,6 @@ using Xunit;
 
 public class MenuTests : Play
 {
-	// Test-only: the fade object a scene tags FadeInOut.
-	class Fade : MonoBehaviour
-	{
-		public static int Count;
-		void fadeOut() { Count++; }
-	}
-
 	static UILabel Label(string name) { return Obj(name, typeof(UILabel)).GetComponent<UILabel>(); }
 
 	[Fact] // Job 10
@@ -267,21 +260,26 @@ public class MenuTests : Play
 	[Fact] // Job 28
 	public void SceneChangeFadesPlacesLoadingAndLoadsOnce()
 	{
-		Fade.Count = 0;
 		GameObject prefab = Prefab("Loading", typeof(Loading));
 		Texture2D[] frames = { new Texture2D(64, 32) { name = "a" }, new Texture2D(64, 32) { name = "b" } };
 		prefab.GetComponent<Loading>().loading_Texture = frames;
 		GameObject mover = null;
+		var dark = new Texture2D(1, 1) { name = "dark" };
 		Scene(() =>
 		{
-			Obj("Fade", typeof(Fade)).tag = "FadeInOut";
+			GameObject fade = Obj("Fade", typeof(FadeInOut));
+			fade.tag = "FadeInOut";
+			fade.GetComponent<FadeInOut>().fadeOutTexture = dark;
 			mover = Obj("Mover", typeof(MoveScene));
 			mover.GetComponent<MoveScene>().loading_process = prefab;
 		});
 		mover.SendMessage("Move_Scene", "Scene 1");
 		mover.SendMessage("Move_Scene", "Main");
-		Assert.Equal(1, Fade.Count);
-		Run(1.98f);
+		Run(1);
+		// Halfway through the wait the fade covers the whole screen at half its alpha.
+		Assert.Equal(new Rect(0, 0, 960, 640), Engine.Drawn.Single(d => d.Value == dark).Key);
+		Assert.Equal(0.5f, GUI.color.a, 1);
+		Run(0.98f);
 		Assert.Null(GameObject.Find("Loading(Clone)"));
 		Run(0.02f);
 		Assert.NotNull(GameObject.Find("Loading(Clone)"));
@@ -289,8 +287,7 @@ public class MenuTests : Play
 		// While the level loads, the loading screen draws its first frame at the screen's centre.
 		Run(0.02f);
 		Assert.Equal(new[] { "Scene 1" }, Levels);
-		Assert.Same(frames[0], Engine.Drawn.Single().Value);
-		Assert.Equal(new Rect(448, 304, 64, 32), Engine.Drawn[0].Key);
+		Assert.Equal(new Rect(448, 304, 64, 32), Engine.Drawn.Single(d => d.Value == frames[0]).Key);
 		Assert.Equal(0, Engine.ErrorCount);
 	}
 }

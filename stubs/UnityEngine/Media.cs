@@ -164,6 +164,7 @@ namespace UnityEngine
 		static readonly Stack<Vector2> groups = new Stack<Vector2>();
 		public static GUISkin skin;
 		public static int depth;
+		public static Color color = Color.white;
 
 		public static void BeginGroup(Rect position)
 		{
