@@ -298,9 +298,8 @@ public class WorldTests : Play
 
 	public class CheckWatch : AiBehaviorsCheckForPlayers
 	{
-		public int checks, woken;
-		public override void _CheckForPlayers() { checks++; }
-		void CheckForPlayers() { woken++; }
+		public int checks;
+		public override void CheckForPlayers() { checks++; }
 	}
 
 	[Fact]
@@ -314,14 +313,15 @@ public class WorldTests : Play
 			ai = Obj("Wolf", typeof(CheckWatch)).GetComponent<CheckWatch>();
 		});
 		Run(0.9f);
-		Assert.Equal(new[] { 0, 0 }, new[] { ai.checks, ai.woken });
+		Assert.Equal(0, ai.checks);
+		// One check from the AI's own Start, one from the ragdoll's CheckForPlayers message.
 		Run(0.2f);
-		Assert.Equal(new[] { 1, 1 }, new[] { ai.checks, ai.woken });
+		Assert.Equal(2, ai.checks);
 		Run(9.8f);
 		Assert.True(ragdoll != null);
 		Run(0.2f);
 		Assert.True(ragdoll == null);
-		Assert.Equal(new[] { 1, 1 }, new[] { ai.checks, ai.woken });
+		Assert.Equal(2, ai.checks);
 	}
 
 	[Fact]

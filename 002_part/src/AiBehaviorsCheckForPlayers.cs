@@ -1,5 +1,6 @@
 /*
- * A MonoBehaviour that waits one second after Start, then runs a check method whose body is empty.
+ * A MonoBehaviour that waits one second after Start, then runs CheckForPlayers, the check that the
+ * CheckForPlayers message from Wolf_Ragdoll, Ragdoll_Animal and NewInfo also reaches; its body is empty.
  */
 using System;
 using System.Collections;
@@ -14,8 +15,8 @@ public class AiBehaviorsCheckForPlayers : MonoBehaviour
     {
         // Start runs as a coroutine, so the check happens one second after the object starts.
         yield return new WaitForSeconds(1f);
-        _CheckForPlayers();
+        CheckForPlayers();
     }
 
-    public virtual void _CheckForPlayers() {}
+    public virtual void CheckForPlayers() {}
 }
