@@ -112,18 +112,30 @@ public class WorldTests : Play
 		Assert.True(bear.animation.IsPlaying("walk"));
 		Assert.True(Gap(player, bear) is > 49 and < 51 && bear.transform.position != new Vector3(0, 0, 50), "free walk " + bear.transform.position);
 
-		player.transform.position = bear.transform.position + bear.transform.forward * 6;
-		Run(0.5f);
+		player.transform.position = bear.transform.position + bear.transform.right * 6;
+		Run(1);
 		Assert.True(bear.animation.IsPlaying("run"));
 		Assert.True(Gap(player, bear) < 4, "chase " + Gap(player, bear));
 		Run(2);
 		Assert.True(Gap(player, bear) <= ai.attackDistance);
 		Assert.Equal(90, player.GetComponent<Characters_Status>().hp);
+		// The player steps to its side: it turns to face it and bites again.
+		player.transform.position = bear.transform.position + bear.transform.right * 0.5f;
+		Run(3.5f);
+		Assert.Equal(80, player.GetComponent<Characters_Status>().hp);
+		// The player walks round it, so it turns every frame: a quick swing bites before it fades out.
+		ai.attackAnimationSpeed = 2;
+		for (int i = 0; i < 100; i++)
+		{
+			player.transform.position = bear.transform.position + Quaternion.Euler(0, 0.6f, 0) * (player.transform.position - bear.transform.position);
+			Run(0.02f);
+		}
+		Assert.True(player.GetComponent<Characters_Status>().hp < 80);
 		Assert.Equal(0, Engine.ErrorCount);
 	}
 
-	// Any turn crossfades the walk clip, which restarts the swing here; a hit moment at the swing's
-	// start (attack_time infinite) lets a target that stays behind the animal meet the cone check.
+	// The bear turns every frame after a target kept behind it, so only a quick swing reaches its hit
+	// moment (while the swing fades out) and meets the cone check.
 	[Fact]
 	public void AttackLandsOnlyInsideTheConeInFront()
 	{
@@ -134,7 +146,7 @@ public class WorldTests : Play
 			player = Player(typeof(Characters_Status));
 			player.GetComponent<Characters_Status>().BloodEffect = Prefab("Blood");
 			ai = Bear("Bear", Vector3.zero);
-			ai.attack_time = float.PositiveInfinity;
+			ai.attackAnimationSpeed = 2;
 		});
 		Transform bear = ai.transform;
 		float side = -0.5f;

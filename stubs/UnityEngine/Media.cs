@@ -25,6 +25,7 @@ namespace UnityEngine
 		public float length;
 		public WrapMode wrapMode;
 		internal bool playing;
+		internal float fade;
 	}
 
 	public class Animation : Behaviour
@@ -42,11 +43,12 @@ namespace UnityEngine
 			}
 		}
 
-		// Makes the clip current; a clip already playing goes on where it is.
+		// Makes the clip current; a clip already playing goes on where it is. The clip left plays on
+		// while it fades out over 0.3 s, so crossfading back to it before then goes on where it is.
 		public void CrossFade(string name)
 		{
 			AnimationState s = this[name];
-			if (current != null && current != s) { current.playing = false; current.time = 0; }
+			if (current != null && current != s) current.fade = 0.3f;
 			current = s;
 			s.playing = true;
 		}
@@ -54,16 +56,22 @@ namespace UnityEngine
 		public bool IsPlaying(string name) { return current != null && current.name == name && current.playing; }
 		public bool isPlaying { get { return current != null && current.playing; } }
 
-		// Once (and Default) clips go back to time 0 and stop at their end; Loop goes on.
+		// Once (and Default) clips go back to time 0 and stop at their end; Loop goes on. A clip left
+		// by a crossfade goes on until its fade has passed, then goes back to time 0 and stops.
 		internal void Advance(float dt)
 		{
-			if (!enabled || current == null || !current.playing) return;
-			current.time += dt * current.speed;
-			if (current.wrapMode == WrapMode.ClampForever) current.time = Math.Min(current.time, current.length);
-			else if (current.wrapMode != WrapMode.Loop && current.wrapMode != WrapMode.PingPong && current.time >= current.length)
+			if (!enabled) return;
+			foreach (AnimationState s in states.Values)
 			{
-				current.time = 0;
-				current.playing = false;
+				if (!s.playing) continue;
+				s.time += dt * s.speed;
+				if (s != current && (s.fade -= dt) <= 0) { s.time = 0; s.playing = false; }
+				else if (s.wrapMode == WrapMode.ClampForever) s.time = Math.Min(s.time, s.length);
+				else if (s.wrapMode != WrapMode.Loop && s.wrapMode != WrapMode.PingPong && s.time >= s.length)
+				{
+					s.time = 0;
+					s.playing = false;
+				}
 			}
 		}
 

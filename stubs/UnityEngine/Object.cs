@@ -179,7 +179,13 @@ namespace UnityEngine
 		[NonSerialized] internal Transform parentT;
 		[NonSerialized] internal List<Transform> children = new List<Transform>();
 		public Vector3 localPosition;
-		public Quaternion localRotation = Quaternion.identity;
+		Quaternion localRot = Quaternion.identity;
+		// Kept at unit length whatever is assigned, as the engine does.
+		public Quaternion localRotation
+		{
+			get { return localRot; }
+			set { float m = Mathf.Sqrt(value.x * value.x + value.y * value.y + value.z * value.z + value.w * value.w); localRot = new Quaternion(value.x / m, value.y / m, value.z / m, value.w / m); }
+		}
 		public Vector3 localScale = Vector3.one;
 
 		public Transform parent
