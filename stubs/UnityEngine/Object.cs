@@ -184,7 +184,7 @@ namespace UnityEngine
 		public Quaternion localRotation
 		{
 			get { return localRot; }
-			set { float m = Mathf.Sqrt(value.x * value.x + value.y * value.y + value.z * value.z + value.w * value.w); localRot = new Quaternion(value.x / m, value.y / m, value.z / m, value.w / m); }
+			set { float m = Mathf.Sqrt(Quaternion.Dot(value, value)); localRot = new Quaternion(value.x / m, value.y / m, value.z / m, value.w / m); }
 		}
 		public Vector3 localScale = Vector3.one;
 
