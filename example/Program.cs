@@ -148,16 +148,18 @@ static class Program
 		return new Vector3(v[0], v[1], v.Length > 2 ? v[2] : 0);
 	}
 
-	// PATH.Type.member... or Type.member...: the last field or property reached.
-	static void Assign(string target, string text)
+	// PATH.Type.member... or Type.member...: the last field or property reached; a struct on the way
+	// (a GUITexture's pixelInset) is a copy, so it is stored back where it came from.
+	static void Assign(string target, string text, object given = null)
 	{
 		Type held;
 		string last;
 		object owner = Holder(target.Split('.'), out held, out last);
 		MemberInfo m = Member(held, last);
 		Type type = m is FieldInfo f ? f.FieldType : ((PropertyInfo)m).PropertyType;
-		object value = owner is GameObject && last == "layer" ? Layer(text) : Parse(text, type);
+		object value = given ?? (owner is GameObject && last == "layer" ? Layer(text) : Parse(text, type));
 		if (m is FieldInfo fi) fi.SetValue(owner, value); else ((PropertyInfo)m).SetValue(owner, value);
+		if (owner is ValueType) Assign(target.Substring(0, target.LastIndexOf('.')), null, owner);
 	}
 
 	static object Owner(string path, string type)

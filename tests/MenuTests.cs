@@ -172,6 +172,7 @@ public class MenuTests : Play
 		Assert.True(pause.activeSelf);
 		Assert.False(attack.activeSelf);
 		pauser.SendMessage("Resume");
+		Assert.Equal(1, Time.timeScale);
 		Assert.False(pause.activeSelf);
 		Assert.True(attack.activeSelf);
 		cam.SendMessage("Button_Menu");

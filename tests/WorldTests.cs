@@ -264,6 +264,8 @@ public class WorldTests : Play
 		Assert.Equal(0, PlayerPrefs.GetInt("TARGET"));
 
 		player.transform.position = new Vector3(0.5f, 0, 0);
+		// Frames of 0.05 s hold two or three physics steps; the find still counts once.
+		Engine.FrameTime = 0.05f;
 		Run(3.1f);
 		Assert.Equal(1, PlayerPrefs.GetInt("TARGET"));
 		Assert.Equal("Objective: Search Hunt Area 1/5", info.label_objective.text);

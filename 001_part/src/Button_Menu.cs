@@ -1,6 +1,6 @@
 /*
  * Button_Click stops game time, shows the menu and hides the attack and joystick controls; Resume
- * hides the menu and shows those controls again.
+ * starts game time again, hides the menu and shows those controls again.
  */
 using UnityEngine;
 
@@ -31,6 +31,7 @@ public class Button_Menu : MonoBehaviour {
 	void Resume()
 	{
 		Debug.Log("Resume");
+		Time.timeScale = 1f;
 		menu.SetActive(false);
 		
 		button_attack.SetActive(true);

@@ -62,6 +62,7 @@ public class ManaRegenaerationEffect : MonoBehaviour {
 			
 			if(Time.time - time_enter >= time_delay) {	// 시간이 time_delay만큼 지났을 때
 				info.progressBar.gameObject.SetActive(false);
+				enter_flag = false;
 				
 				// 머시룸 계산 - Info에 스크립트에서 계산된다.
 				info.Hunt(type);

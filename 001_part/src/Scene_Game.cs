@@ -235,12 +235,12 @@ public class Scene_Game : MonoBehaviour {
 	
 	public GameObject button_menu;
 	
-	void FixedUpdate () {
+	void Update () {
 		if(info == null || info.purpose_number > 0){
 			return;
 		}
 		if(tutorial_step == 0){
-			if(joystick.position.x != 0 && joystick.position.y != 0){
+			if(joystick.position.x != 0 || joystick.position.y != 0){
 				if(!time_flag){
 					time_start = Time.time;
 				}else if(1.0f + time_start <= Time.time){

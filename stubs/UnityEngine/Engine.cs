@@ -25,6 +25,10 @@ namespace UnityEngine
 		// Builds the objects of a level by name when the scripts load one.
 		public static Action<string> SceneLoader;
 		public static readonly List<KeyValuePair<Rect, Texture>> Drawn = new List<KeyValuePair<Rect, Texture>>();
+		// A frame's length; physics steps every 0.02 s (both scaled by the time scale), so a longer
+		// frame holds several FixedUpdates and a shorter one may hold none.
+		public static float FrameTime = 0.02f;
+		static float fixedTime;
 
 		public static string Setting(string name, string fallback)
 		{
@@ -42,7 +46,7 @@ namespace UnityEngine
 			foreach (GameObject g in objects.ToList()) Kill(g);
 			objects.Clear(); routines.Clear(); doomed.Clear(); Drawn.Clear();
 			pendingLevel = null; pendingOp = null; ErrorCount = 0; QuitRequested = false;
-			Time.time = 0; Time.deltaTime = 0; Time.timeScale = 1; Time.frameCount = 0; LightmapSettings.lightmapsMode = LightmapsMode.Single;
+			Time.time = 0; fixedTime = 0; FrameTime = 0.02f; Time.deltaTime = 0; Time.timeScale = 1; Time.frameCount = 0; LightmapSettings.lightmapsMode = LightmapsMode.Single;
 			Application.level = ""; Screen.width = 960; Screen.height = 640;
 			Input.Clear(); Physics.Clear(); LightmapSettings.lightmaps = new LightmapData[0];
 			PlayerPrefs.Reload(); Random.seed = Setting("UNITY_RANDOM_SEED", 1);
@@ -66,21 +70,22 @@ namespace UnityEngine
 			foreach (GameObject g in objects.ToList()) if (g.transform.parent == null) AwakeAll(g);
 		}
 
-		public static void Run(float seconds) { for (int i = (int)Math.Round(seconds / 0.02f); i > 0 && !QuitRequested; i--) Step(); }
+		public static void Run(float seconds) { for (int i = (int)Math.Round(seconds / FrameTime); i > 0 && !QuitRequested; i--) Step(); }
 
-		// One frame: Start, FixedUpdate and triggers, Update and animation at the frame's start time;
+		// One frame: Start, the fixed steps it holds (FixedUpdate and triggers), Update and animation at the frame's start time;
 		// then the frame's time passes, and coroutines, OnGUI and destruction see its end.
 		public static void Step()
 		{
-			Time.deltaTime = 0.02f * Time.timeScale;
+			Time.deltaTime = FrameTime * Time.timeScale;
 			Time.frameCount++;
 			foreach (MonoBehaviour mb in Behaviours())
 				if (!mb.started && Live(mb)) { mb.started = true; Invoke(mb, "Start"); }
 			if (Time.timeScale > 0)
-			{
-				Each("FixedUpdate");
-				Physics.Step();
-			}
+				for (; fixedTime < Time.time + Time.deltaTime - 1e-4f; fixedTime += Time.fixedDeltaTime)
+				{
+					Each("FixedUpdate");
+					Physics.Step();
+				}
 			Each("Update");
 			foreach (Animation a in Active().SelectMany(g => g.GetComponents(typeof(Animation))).ToList()) ((Animation)a).Advance(Time.deltaTime);
 			Time.time += Time.deltaTime;
