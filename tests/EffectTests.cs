@@ -167,7 +167,10 @@ public class EffectTests : Play
 		Assert.True(music.audio.isPlaying);
 
 		var sound = player.GetComponent<PlayerSound>();
-		sound.SetAudioPlay(1, true);
+		// Before any clip is set, a stop does nothing and a start plays the clip.
+		sound.Check_AudioPlay(1, true, false);
+		Assert.False(player.audio.isPlaying);
+		sound.Check_AudioPlay(1, true, true);
 		Assert.True(player.audio.isPlaying && player.audio.loop);
 		Assert.Equal(run, player.audio.clip);
 		sound.Check_AudioPlay(1, true, false);

@@ -152,6 +152,7 @@ public class StageTests : Play
 			Set(GameObject.Find("Start").GetComponent<LoadTerrain>(), "name", "Terrain");
 			den = Obj("Den", typeof(Player_Position));
 			den.GetComponent<Player_Position>().position = points;
+			cam.name = "Main Camera";
 		});
 		Assert.Equal(0, Time.timeScale);
 		Assert.Null(GameObject.Find("Terrain(Clone)"));
@@ -176,7 +177,7 @@ public class StageTests : Play
 	{
 		PlayerPrefs.SetInt("SELECTE_ANIMAL", 1);
 		PlayerPrefs.SetString("SELECTE_ANIMAL_RABBIT", "Rabbit_3");
-		Stage(2, 0);
+		Stage(2, 0, null, () => cam.name = "Main Camera");
 		Assert.Equal("Bunny(Clone)", Hero().name);
 		Assert.Equal("Rabbit_3", Skin(Hero()));
 		Assert.Equal("Objective: FREE MODE", info.label_objective.text);

@@ -121,12 +121,13 @@ public class StatusTests : Play
 	{
 		PlayerPrefs.SetInt("GAME_TYPE", 3);
 		PlayerPrefs.SetInt("SELECT_ANIMALS_FOCUS", 1);
-		PlayerPrefs.SetInt("SELECT_ANIMAL_CUR_ATTACK", 2);
+		PlayerPrefs.SetInt("SELECT_ANIMAL_CUR_ATTACK", 16);
 		PlayerPrefs.SetInt("POINTS_TOTAL", 20000);
 		Build();
 		go.SendMessage("Button_Next");
 		Assert.False(F("obj_select_animals").activeSelf);
-		Assert.Equal("A2", Text(F("label_animal_status_title")));
+		Assert.Equal("A16", Text(F("label_animal_status_title")));
+		Assert.True(F("button_attack_levelUp").activeSelf);
 		Assert.Contains("ATTACK[-]     [ffaa00]Lv1[-]   [ff0022]14800 point", Text(status[0]));
 		Assert.Contains("DEFENCE[-]   [ffaa00]Lv1[-]   [ff0022]13800 point", Text(status[1]));
 		Assert.Contains("MOVE[-]       [ffaa00]Lv1[-]   [ff0022]12800 point", Text(status[2]));
@@ -135,7 +136,7 @@ public class StatusTests : Play
 		Assert.True(result[1].activeSelf);
 		Assert.False(result[0].activeSelf);
 		Assert.Equal(5200, PlayerPrefs.GetInt("POINTS_TOTAL"));
-		Assert.Equal(1, PlayerPrefs.GetInt("ANIMAL_STATUS_LEVEL 20"));
+		Assert.Equal(1, PlayerPrefs.GetInt("ANIMAL_STATUS_LEVEL 160"));
 		Run(2.9f);
 		Assert.True(F("obj_levelup").activeSelf);
 		Run(0.2f);
@@ -153,6 +154,7 @@ public class StatusTests : Play
 		PlayerPrefs.SetInt("POINTS_TOTAL", 12799);
 		Build();
 		go.SendMessage("Button_Next");
+		Assert.False(F("button_attack_levelUp").activeSelf);
 		go.SendMessage("Button_Move");
 		Assert.True(result[0].activeSelf);
 		Assert.False(result[1].activeSelf);

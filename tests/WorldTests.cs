@@ -24,7 +24,6 @@ public class WorldTests : Play
 		Weak_Animal_AI ai = null;
 		Scene(() =>
 		{
-			player = Player();
 			wolf = Obj("Pack");
 			wolf.tag = "OurWolf";
 			wolf.transform.position = new Vector3(-300, 0, 0);
@@ -34,6 +33,9 @@ public class WorldTests : Play
 			ai = rabbit.GetComponent<Weak_Animal_AI>();
 			ai.idleAnimation = Clip("idle"); ai.idleAnimation2 = Clip("guard"); ai.walkAnimation = Clip("walk"); ai.runAnimation = Clip("run");
 		});
+		// The rabbit starts before there is a player and finds it later.
+		Run(0.02f);
+		player = Player();
 		var seen = new HashSet<CharacterState>();
 		for (int i = 0; i < 1500; i++) { Run(0.02f); seen.Add(ai._characterState); }
 		Assert.Equal(new[] { CharacterState.Idle, CharacterState.Walking, CharacterState.Guarding }.OrderBy(s => s), seen.OrderBy(s => s));

@@ -104,7 +104,9 @@ public class Attack_Animal_AI : MonoBehaviour
 
     public virtual void Start() 
     {
-        target = GameObject.FindGameObjectWithTag("Player").GetComponent(typeof(Transform)) as Transform;
+        GameObject player = GameObject.FindGameObjectWithTag("Player");
+        if (player != null)
+            target = player.GetComponent(typeof(Transform)) as Transform;
         characterController = GetComponent(typeof(CharacterController)) as CharacterController;
 
         animation.CrossFade(idleAnimation.name);
@@ -130,7 +132,9 @@ public class Attack_Animal_AI : MonoBehaviour
         if (!target)
         {
             animation.CrossFade(idleAnimation.name);
-            target = GameObject.FindGameObjectWithTag("Player").GetComponent(typeof(Transform)) as Transform;
+            GameObject player = GameObject.FindGameObjectWithTag("Player");
+            if (player != null)
+                target = player.GetComponent(typeof(Transform)) as Transform;
             return;
         }
 

@@ -31,7 +31,9 @@ public class CharacterHUD : MonoBehaviour
 
     public virtual void Start()
     {
-        target = GameObject.FindGameObjectWithTag("Player").GetComponent(typeof(Transform)) as Transform;
+        GameObject player = GameObject.FindGameObjectWithTag("Player");
+        if (player != null)
+            target = player.GetComponent(typeof(Transform)) as Transform;
 	}
 	
 	

@@ -39,7 +39,7 @@ public class PlayerSound : MonoBehaviour {
     }
     
     public virtual void Check_AudioPlay(int num, bool loop, bool flag) {
-    	if( audio.clip.name != audio_clip[num].name ){
+    	if( audio.clip != null && audio.clip.name != audio_clip[num].name ){
     		SetAudioPlay(num, loop);
     	}else{
 	    	if( flag == false ){

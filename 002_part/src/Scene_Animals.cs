@@ -377,7 +377,7 @@ public class Scene_Animals : MonoBehaviour
 	}
 	
 	public   void  UpdateAnimalStatus (){
-		if( select_animal_cur >= 16 ){	
+		if( select_animal_cur >= 17 ){	
 			label_animal_status[0].SendMessage("SetText", "[8C8C8C]ATTACK" + "     Lv" + (PlayerPrefs.GetInt("ANIMAL_STATUS_LEVEL " + select_animal_cur +"0")+1) + 				"   " + 	Level_NeedPoint(0)+ " point[-]" , SendMessageOptions.DontRequireReceiver);
 			button_attack_levelUp.SetActive(false);
 		} else{

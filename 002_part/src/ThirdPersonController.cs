@@ -190,7 +190,7 @@ public class ThirdPersonController : MonoBehaviour
 		// This must run only once, because SetStatus adds to damage and runSpeed instead of
 		// recomputing them.
 		SetStatus();
-		cameraTransform = (Transform)GameObject.Find("Camera").GetComponent(typeof(Transform));
+		cameraTransform = (Transform)Camera.main.GetComponent(typeof(Transform));
 		// Movement is always taken relative to the main camera.
 		cameraTransform = Camera.main.transform;
 		if (!string.IsNullOrEmpty(wolf_Texture))

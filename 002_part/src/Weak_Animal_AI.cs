@@ -92,10 +92,8 @@ public class Weak_Animal_AI : MonoBehaviour
 		mTrans = transform;
 		
 		skin = (SkinnedMeshRenderer)GetComponentInChildren(typeof(SkinnedMeshRenderer));
-		target = (Transform)GameObject.FindGameObjectWithTag("Player").GetComponent(typeof(Transform));
+		SetTarget();
 		wolfs = GameObject.FindGameObjectsWithTag("OurWolf");
-		
-		target_controller = (ThirdPersonController2)target.GetComponent(typeof(ThirdPersonController2));
 		
 		if(type==0)
 		{
@@ -271,6 +269,7 @@ public class Weak_Animal_AI : MonoBehaviour
 
 			
 			
+			if(_characterState ==  CharacterState.Walking)targetSpeed *= walkSpeed;
 			if(_characterState ==  CharacterState.Running)targetSpeed *= runSpeed;
 	
 			moveSpeed = Mathf.Lerp(moveSpeed, targetSpeed, curSmooth);
@@ -309,7 +308,10 @@ public class Weak_Animal_AI : MonoBehaviour
 
 		var player = GameObject.FindWithTag("Player");
 		if (player)
+		{
 			target = (Transform)player.GetComponent(typeof(Transform));
+			target_controller = (ThirdPersonController2)target.GetComponent(typeof(ThirdPersonController2));
+		}
 	}
 	
 	public virtual void Update() {
