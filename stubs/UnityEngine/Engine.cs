@@ -72,8 +72,9 @@ namespace UnityEngine
 
 		public static void Run(float seconds) { for (int i = (int)Math.Round(seconds / FrameTime); i > 0 && !QuitRequested; i--) Step(); }
 
-		// One frame: Start, the fixed steps it holds (FixedUpdate and triggers), Update and animation at the frame's start time;
-		// then the frame's time passes, and coroutines, OnGUI and destruction see its end.
+		// One frame: Start, the fixed steps it holds (FixedUpdate and triggers), Update and animation
+		// at the frame's start time; then the frame's time passes, and coroutines, OnGUI and
+		// destruction see its end.
 		public static void Step()
 		{
 			Time.deltaTime = FrameTime * Time.timeScale;
