@@ -3,7 +3,6 @@
  */
 using System;
 using UnityEngine;
-using Boo.Lang.Runtime;
 [Serializable]
 public class AIBehaviorsCharacterAnimatorJS : MonoBehaviour
 {

@@ -6,7 +6,6 @@
  */
 using System;
 using UnityEngine;
-using Boo.Lang.Runtime;
 [Serializable]
 public class AiBehaviorsGetHit : MonoBehaviour
 {

@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 using System.Collections;
-using Boo.Lang.Runtime;
 
 [Serializable]
 public class Scene_Animals : MonoBehaviour
@@ -34,7 +33,7 @@ public class Scene_Animals : MonoBehaviour
         Unibiller.Initialise();
         items = Unibiller.AllPurchasableItems;
 		
-		Debug.Log(RuntimeServices.op_Addition("items: ", items.Length));
+		Debug.Log("items: " + items.Length);
 		
 		obj_animal_status.SetActive(false);
 		obj_levelup.SetActive(false);
@@ -51,22 +50,22 @@ public class Scene_Animals : MonoBehaviour
 	}
 	
 	public   void  onInitialised ( UnibillState result  ){
-		Debug.Log(RuntimeServices.op_Addition("result: ", result));
+		Debug.Log("result: " + result);
 	}
 
     public   void  onPurchased ( PurchasableItem item  ){
-        Debug.Log(RuntimeServices.op_Addition("onPurchased: ", item.Id));
+        Debug.Log("onPurchased: " + item.Id);
 		PlayerPrefs.SetInt(item.Id, 1); 
 		
 		Set_Interface();
     }
 
     public   void  onFailed ( PurchasableItem item  ){
-        Debug.Log(RuntimeServices.op_Addition("Purchase failed: ", item.Id));
+        Debug.Log("Purchase failed: " + item.Id);
     }
 	
 	public   void  Button_Buy (){
-		Debug.Log(RuntimeServices.op_Addition("Button_Buy: ", items[select_animal_cur - 3].Id));			
+		Debug.Log("Button_Buy: " + items[select_animal_cur - 3].Id);			
 		
 		Unibiller.initiatePurchase(items[select_animal_cur - 3]);
 	}
@@ -185,7 +184,7 @@ public class Scene_Animals : MonoBehaviour
 	public   void  Button_Back (){
 		int game_type = PlayerPrefs.GetInt("GAME_TYPE");
 
-		Debug.Log(RuntimeServices.op_Addition("game_type: ", game_type));
+		Debug.Log("game_type: " + game_type);
 				
 		if( game_type == 1 )
 			SendMessage("Move_Scene", "Scene Open Mission", SendMessageOptions.DontRequireReceiver);
@@ -198,7 +197,7 @@ public class Scene_Animals : MonoBehaviour
 	public   void  Set_Selected_Animal (){
 		if( select_animal_cur == 0 || select_animal_cur == 1 || select_animal_cur == 2 ) {
 			PlayerPrefs.SetInt("SELECTE_ANIMAL", 0);
-			PlayerPrefs.SetString("SELECTE_ANIMAL_WOLF", RuntimeServices.op_Addition("STANDARD_WOLF_", select_animal_cur));
+			PlayerPrefs.SetString("SELECTE_ANIMAL_WOLF", "STANDARD_WOLF_" + select_animal_cur);
 		}else if( select_animal_cur == 3 )
 			PlayerPrefs.SetInt("SELECTE_ANIMAL", 18);
 		else if( select_animal_cur == 4 )
@@ -229,10 +228,10 @@ public class Scene_Animals : MonoBehaviour
 			PlayerPrefs.SetInt("SELECTE_ANIMAL", 21);
 		else if( select_animal_cur == 17 || select_animal_cur == 18)  {
 			PlayerPrefs.SetInt("SELECTE_ANIMAL", 1);
-			PlayerPrefs.SetString("SELECTE_ANIMAL_RABBIT", RuntimeServices.op_Addition("Rabbit_", (select_animal_cur - 15)));
+			PlayerPrefs.SetString("SELECTE_ANIMAL_RABBIT", "Rabbit_" + (select_animal_cur - 15));
 		}else if( select_animal_cur >= 19 && select_animal_cur <= 23 ) {
 			PlayerPrefs.SetInt("SELECTE_ANIMAL", 2);
-			PlayerPrefs.SetString("SELECTE_ANIMAL_CHICKEN", RuntimeServices.op_Addition("Chicken_Diffuse_", (select_animal_cur - 17)));									
+			PlayerPrefs.SetString("SELECTE_ANIMAL_CHICKEN", "Chicken_Diffuse_" + (select_animal_cur - 17));									
 		}else if( select_animal_cur == 24 )
 			PlayerPrefs.SetInt("SELECTE_ANIMAL", 3);
 		else if( select_animal_cur == 25 )
@@ -350,8 +349,8 @@ public class Scene_Animals : MonoBehaviour
 		if( point_my >= point ) {
 			result_flag = true;
 			PlayerPrefs.SetInt("POINTS_TOTAL", (int)(point_my - point));
-			int level = PlayerPrefs.GetInt(RuntimeServices.op_Addition("ANIMAL_STATUS_LEVEL " + select_animal_cur, type)) + 1;
-			PlayerPrefs.SetInt(RuntimeServices.op_Addition("ANIMAL_STATUS_LEVEL " + select_animal_cur, type), level);
+			int level = PlayerPrefs.GetInt("ANIMAL_STATUS_LEVEL " + select_animal_cur + type) + 1;
+			PlayerPrefs.SetInt("ANIMAL_STATUS_LEVEL " + select_animal_cur + type, level);
 		}else
 			result_flag = false;
 		
