@@ -39,7 +39,7 @@ public class Assetbundle_DownLoad : MonoBehaviour {
 				// With 4 files each success adds 0.25, in whatever order they finish. Count
 				// divided by length is exactly 1 in floating point, so the equality test below
 				// fires on the last success.
-				uislider.sliderValue = downloadCount / (float)file_name.Length;
+				uislider.sliderValue = downloadCount / file_name.Length;
 				if(uislider.sliderValue==1f)
 				{
 					PlayerPrefs.SetInt("DATADOWNLOAD", 1);

@@ -25,7 +25,7 @@ public class LoadTerrain : MonoBehaviour
 		{
 			yield return asset;
 			if(asset.error == null){
-				GameObject obj = Instantiate(asset.assetBundle.Load(name, typeof(GameObject))) as GameObject;
+				Instantiate(asset.assetBundle.Load(name, typeof(GameObject)));
 			}
 			else{
 				Debug.Log("asset.error: " + asset.error);	

@@ -53,11 +53,7 @@ public class Respawn_Animal : MonoBehaviour {
 			return;
 		}
 		
-		Vector3 distance = transform.position - info.player.transform.position;
-		
-		float v = distance.magnitude;
-		
-		if(v >= create_distance){
+		if((transform.position - info.player.transform.position).magnitude >= create_distance){
 			Create();
 		}
 		

@@ -28,7 +28,7 @@ public class AiBehaviorsGetHit : MonoBehaviour
     {
         // RandomRange with int bounds excludes the upper bound, so the suffix is 0, 1 or 2.
         if (wolf_Texture_random) wolf_Texture = "STANDARD_WOLF_" + UnityEngine.Random.RandomRange(0, 3);
-        if (!string.IsNullOrEmpty(wolf_Texture)) ((TextureChanger)GetComponentInChildren(typeof(TextureChanger))).SendMessage("ChangeTexture", wolf_Texture, SendMessageOptions.DontRequireReceiver);
+        if (!string.IsNullOrEmpty(wolf_Texture)) GetComponentInChildren(typeof(TextureChanger)).SendMessage("ChangeTexture", wolf_Texture, SendMessageOptions.DontRequireReceiver);
     }
 
     public virtual void Update() {}

@@ -18,9 +18,9 @@ public class CameraZoom : MonoBehaviour
         // Each frame covers deltaTime × smooth of the remaining gap, so at 60 fps with smooth 3
         // that is 5% per frame.
         if (isZoomed)
-            camera.fieldOfView = Mathf.Lerp(camera.fieldOfView, (float)zoom, Time.deltaTime * smooth);
+            camera.fieldOfView = Mathf.Lerp(camera.fieldOfView, zoom, Time.deltaTime * smooth);
         else
-            camera.fieldOfView = Mathf.Lerp(camera.fieldOfView, (float)normal, Time.deltaTime * smooth);
+            camera.fieldOfView = Mathf.Lerp(camera.fieldOfView, normal, Time.deltaTime * smooth);
     }
 
     public virtual void StartZoom()

@@ -190,11 +190,10 @@ public class ThirdPersonController : MonoBehaviour
 		// This must run only once, because SetStatus adds to damage and runSpeed instead of
 		// recomputing them.
 		SetStatus();
-		cameraTransform = (Transform)Camera.main.GetComponent(typeof(Transform));
 		// Movement is always taken relative to the main camera.
 		cameraTransform = Camera.main.transform;
 		if (!string.IsNullOrEmpty(wolf_Texture))
-			((TextureChanger)GetComponentInChildren(typeof(TextureChanger))).SendMessage("ChangeTexture", wolf_Texture, SendMessageOptions.DontRequireReceiver);
+			GetComponentInChildren(typeof(TextureChanger)).SendMessage("ChangeTexture", wolf_Texture, SendMessageOptions.DontRequireReceiver);
 	}
 
 	public void SetStatus()
@@ -438,9 +437,7 @@ public class ThirdPersonController : MonoBehaviour
 						moveDirection.y = 0;
 					}
 
-					Vector3 position = attack_position.position;
-
-					Instantiate(attackEffect, position, transform.rotation);
+					Instantiate(attackEffect, attack_position.position, transform.rotation);
 					attackEffect_flag = false;
 
 					// Damage reaches the animal only while it is still inside the trigger.
@@ -945,7 +942,7 @@ public class ThirdPersonController : MonoBehaviour
 	{
 		// Stores the name and sends it to the child TextureChanger, the same way Awake does.
 		wolf_Texture = name;
-		((TextureChanger)GetComponentInChildren(typeof(TextureChanger))).SendMessage("ChangeTexture", wolf_Texture, SendMessageOptions.DontRequireReceiver);
+		GetComponentInChildren(typeof(TextureChanger)).SendMessage("ChangeTexture", wolf_Texture, SendMessageOptions.DontRequireReceiver);
 	}
 
 	public void Main()

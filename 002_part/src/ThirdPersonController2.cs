@@ -96,7 +96,6 @@ public class ThirdPersonController2 : MonoBehaviour
             // The animal chosen on the status screen, whose levels Scene_Animals stores.
             animal = PlayerPrefs.GetInt("SELECT_ANIMAL_CUR");
             SetStatus();
-            cameraTransform = ((Transform)Camera.main.GetComponent(typeof(Transform)));
             cameraTransform = Camera.main.transform;
 
             if (!string.IsNullOrEmpty(wolf_Texture))

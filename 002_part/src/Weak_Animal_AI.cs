@@ -310,7 +310,7 @@ public class Weak_Animal_AI : MonoBehaviour
 		if (player)
 		{
 			target = (Transform)player.GetComponent(typeof(Transform));
-			target_controller = (ThirdPersonController2)target.GetComponent(typeof(ThirdPersonController2));
+			target_controller = target.GetComponent(typeof(ThirdPersonController2));
 		}
 	}
 	
@@ -419,11 +419,9 @@ public class Weak_Animal_AI : MonoBehaviour
 	public virtual bool CheckCarnivore_All()
 	{
 		
-		bool flag=false;
 		foreach(GameObject  wolf in wolfs)
 		{
-			flag =_CheckCarnivore(wolf.transform.position);
-			if(flag)return true;
+			if(_CheckCarnivore(wolf.transform.position))return true;
 		}
 		return false;
 	}
