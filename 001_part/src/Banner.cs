@@ -17,15 +17,15 @@ public class Banner : MonoBehaviour {
 	{
 		// The upper bound is exclusive, so this gives 0 to Length. After the decrement below, both
 		// 0 and Length show the last sprite first.
-		int sprite_length = UnityEngine.Random.Range(0, sprites.Length+1);
+		int sprite_index = UnityEngine.Random.Range(0, sprites.Length+1);
 		while (true) 
 		{
-			sprite_length--;
-			if(sprite_length < 0)
-				sprite_length = sprites.Length-1;
+			sprite_index--;
+			if(sprite_index < 0)
+				sprite_index = sprites.Length-1;
 			for(int i=0;i<sprites.Length;i++)
 			{
-				if(i == sprite_length)
+				if(i == sprite_index)
 					sprites[i].enabled = true;
 				else
 					sprites[i].enabled = false;

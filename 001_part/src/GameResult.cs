@@ -45,12 +45,12 @@ public class GameResult : MonoBehaviour {
 			button_next.SetActive (false);
 		}
 
-		int temp = PlayerPrefs.GetInt ("PLAYEDTIME");
-		int temp_hours = temp / 3600;
-		int temp_minutes = (temp % 3600) / 60;
-		int temp_seconds = (temp % 3600) % 60;
+		int played_time = PlayerPrefs.GetInt ("PLAYEDTIME");
+		int hours = played_time / 3600;
+		int minutes = (played_time % 3600) / 60;
+		int seconds = (played_time % 3600) % 60;
 
-		content_played_time.text = "PLAYED TIME:                        " + temp_hours + " HRS     " + temp_minutes + " MINS     " + temp_seconds + " SEC";
+		content_played_time.text = "PLAYED TIME:                        " + hours + " HRS     " + minutes + " MINS     " + seconds + " SEC";
 		content_points.text = "POINTS PENALIZED:                   " + PlayerPrefs.GetInt ("POINTS");
 		content_animal_hunted.text = "ANIMALS HUNTED:                    " + PlayerPrefs.GetInt ("ANIMALS_HUNTED");
 		content_points_total.text = "TOTAL POINTS:                     " + PlayerPrefs.GetInt ("POINTS_TOTAL");

@@ -99,7 +99,7 @@ public class Attack_Animal_AI : MonoBehaviour
 	public AudioClip attack_clip;
 	public AudioClip impact_clip;
 	
-	private Quaternion temp_attack_rotation;
+	private Quaternion last_attack_rotation;
 
 
     public virtual void Start() 
@@ -242,8 +242,8 @@ public class Attack_Animal_AI : MonoBehaviour
 
         // A forward unit vector with a downward 10 added; unlike Move it is not scaled by speed,
         // so the walk covers about one unit a second.
-        Vector3 velocity2 = transform.TransformDirection(Vector3.forward) + new Vector3(0, gravity, 0);
-        characterController.Move (velocity2 * Time.deltaTime);
+        Vector3 velocity = transform.TransformDirection(Vector3.forward) + new Vector3(0, gravity, 0);
+        characterController.Move (velocity * Time.deltaTime);
     }
 
 
@@ -269,10 +269,10 @@ public class Attack_Animal_AI : MonoBehaviour
         float gravity = 0.0f;
         gravity -= 10.0f;
 
-        Vector3 velocity2 = transform.TransformDirection(Vector3.forward) + new Vector3(0, gravity, 0);
+        Vector3 velocity = transform.TransformDirection(Vector3.forward) + new Vector3(0, gravity, 0);
         // The same step as FreeWalk but scaled by speed, so with speed 5 the animal runs about
         // five units a second.
-        characterController.Move(velocity2 * Time.deltaTime * speed);
+        characterController.Move(velocity * Time.deltaTime * speed);
 
         // A passive animal never moves into the attack state from here.
         if (passive_flag)
@@ -296,16 +296,16 @@ public class Attack_Animal_AI : MonoBehaviour
         }
 		
 		// 타겟이 근접하면, 부드럽게 타겟을 바라보도록 회전, 멈추기
-		Vector3 dist_spine = transform.position - target.position;
+		Vector3 dist_target = transform.position - target.position;
 		Vector3 target_dir = transform.InverseTransformPoint(target.position);
         // The full bearing is multiplied by deltaTime, so each frame turns only a fraction of the
         // gap: 90 degrees off at 60 frames a second gives a 1.5-degree turn.
-        float byXYZ = Mathf.Atan2(target_dir.x, target_dir.z) * Mathf.Rad2Deg * Time.deltaTime;
-		transform.Rotate(0, byXYZ, 0);
+        float yaw = Mathf.Atan2(target_dir.x, target_dir.z) * Mathf.Rad2Deg * Time.deltaTime;
+		transform.Rotate(0, yaw, 0);
 		
 		// A rotation that changed since the last frame means the animal is still turning and plays
 		// the walk clip; once it settles, a walk clip still playing is swapped for idle.
-		if (temp_attack_rotation != transform.rotation)
+		if (last_attack_rotation != transform.rotation)
 		{
 			Debug.Log("=======================");
 			
@@ -316,7 +316,7 @@ public class Attack_Animal_AI : MonoBehaviour
 			animation.CrossFade(idleAnimation.name);
 		}
 		
-		temp_attack_rotation = transform.rotation;
+		last_attack_rotation = transform.rotation;
 		
 
         // Every attackTime_delay seconds the attack clip is restarted; the timer resets only while
@@ -327,7 +327,7 @@ public class Attack_Animal_AI : MonoBehaviour
             animation[attackAnimation.name].speed = attackAnimationSpeed;
             animation.CrossFade(attackAnimation.name);
 
-            if (dist_spine.magnitude <= attackDistance)
+            if (dist_target.magnitude <= attackDistance)
             {
                 state = 2;
                 attackTime = Time.time;
@@ -346,7 +346,7 @@ public class Attack_Animal_AI : MonoBehaviour
             if(attackEffect)
                 Instantiate(attackEffect, attack_position.position, transform.rotation);
 
-            if (Mathf.Abs(Angle()) <= attack_range && dist_spine.magnitude <= attackDistance)
+            if (Mathf.Abs(Angle()) <= attack_range && dist_target.magnitude <= attackDistance)
             {
 				if(impact_clip)
 				{
@@ -364,7 +364,7 @@ public class Attack_Animal_AI : MonoBehaviour
         // otherwise the attack sound starts if the source is not already playing.
         if (animation[attackAnimation.name].time == 0)
         {
-            if (dist_spine.magnitude > attackDistance)
+            if (dist_target.magnitude > attackDistance)
             {
 				Debug.Log("0===============animation: " + idleAnimation.name);
                 state = 0;
@@ -469,25 +469,25 @@ public class Attack_Animal_AI : MonoBehaviour
 	
 	public virtual void SameAnimal()
 	{
-		var enemy = FindObjectsOfType(typeof(Attack_Animal_AI)) as Attack_Animal_AI[];
+		var animals = FindObjectsOfType(typeof(Attack_Animal_AI)) as Attack_Animal_AI[];
 		
-		foreach (Attack_Animal_AI ua in enemy)
+		foreach (Attack_Animal_AI animal in animals)
 		{
 			// Animals count as the same kind only when their GameObject names match exactly, and
 			// only passive ones within 20 units are woken.
-			if (ua.gameObject.name == gameObject.name && ua.passive_flag)
+			if (animal.gameObject.name == gameObject.name && animal.passive_flag)
 			{
-				Vector3 dist = ua.gameObject.transform.position - transform.position;
+				Vector3 dist = animal.gameObject.transform.position - transform.position;
 	
 		        if(dist.magnitude > 20)
 					continue;
 				
-				ua.passive_flag = false;
+				animal.passive_flag = false;
 				
 				// A woken animal tagged Target keeps that tag, and with it the positionEffect rule
 				// in Update.
-				if(ua.gameObject.tag != "Target")
-					ua.gameObject.tag = "AttackAnimal";
+				if(animal.gameObject.tag != "Target")
+					animal.gameObject.tag = "AttackAnimal";
 			}
 		}
 	}

@@ -71,9 +71,9 @@ public class CharacterHUD : MonoBehaviour
         // behind it, so the HUD hides only when the object is well behind, at 0.6 or more.
         if (frontAmount < 0.6f)
         {
-            Vector3 dist_spine = transform.position - target.position;
+            Vector3 dist_target = transform.position - target.position;
 
-            if (AlwayShow || dist_spine.magnitude <= DistanceShow)
+            if (AlwayShow || dist_target.magnitude <= DistanceShow)
             {
                 // bar
                 GUI.BeginGroup(new Rect(spot.x - 21, Screen.height - spot.y + 20, 42, 28));

@@ -9,11 +9,11 @@ public class CharacterHUD_OnOff : MonoBehaviour
 {
     public virtual void CharacterHUD_SetOnOff(bool flag)
     {
-        var enemy = FindObjectsOfType(typeof(CharacterHUD)) as CharacterHUD[];
+        var huds = FindObjectsOfType(typeof(CharacterHUD)) as CharacterHUD[];
 
-        foreach (CharacterHUD ua in enemy)
+        foreach (CharacterHUD hud in huds)
         {
-            ua.onOff_Flag = flag;
+            hud.onOff_Flag = flag;
         }
 
         (GetComponent(typeof(RadarArrows)) as RadarArrows).enabled = flag;

@@ -429,8 +429,8 @@ public class Weak_Animal_AI : MonoBehaviour
 	public virtual bool _CheckCarnivore(Vector3 position)
 	{
 		if(target_controller != null)return false;
-		Vector3 T = mTrans.position- position;  				
-		float dis = T.magnitude;		
+		Vector3 offset = mTrans.position- position;  				
+		float dis = offset.magnitude;		
 		if(dis<=minRange)
 		{
 			
