@@ -7,7 +7,7 @@ public class MenuTests : Play
 {
 	static UILabel Label(string name) { return Obj(name, typeof(UILabel)).GetComponent<UILabel>(); }
 
-	[Fact] // Job 10
+	[Fact]
 	public void MissionChoiceStepsThroughUnlockedMissions()
 	{
 		PlayerPrefs.SetInt("GAME_TYPE", 1);
@@ -44,7 +44,7 @@ public class MenuTests : Play
 		Assert.Equal(0, Engine.ErrorCount);
 	}
 
-	[Fact] // Job 11
+	[Fact]
 	public void BriefingShowsTheMissionInTheSavedLanguage()
 	{
 		GameObject go = null;
@@ -74,7 +74,7 @@ public class MenuTests : Play
 		Assert.Equal(0, Engine.ErrorCount);
 	}
 
-	[Fact] // Job 12
+	[Fact]
 	public void HuntAreaChoiceCyclesAimsAndSaves()
 	{
 		PlayerPrefs.SetInt("OPEN_HUNT_ANIMAL_CUR", 3);
@@ -112,7 +112,7 @@ public class MenuTests : Play
 		Assert.Equal(0, Engine.ErrorCount);
 	}
 
-	[Fact] // Job 26
+	[Fact]
 	public void GameMenuStopsAndRestartsTime()
 	{
 		PlayerPrefs.SetInt("GAME_TYPE", 2);
@@ -213,7 +213,7 @@ public class MenuTests : Play
 	static string Text(GameObject go, string field) { return Get<UILabel>(go.GetComponent<GameResult>(), field).text; }
 	static bool Shown(GameObject go, string field) { return Get<GameObject>(go.GetComponent<GameResult>(), field).activeSelf; }
 
-	[Fact] // Job 27
+	[Fact]
 	public void ResultShowsSuccessAndUnlocksTheNextMission()
 	{
 		PlayerPrefs.SetInt("MISSION", 5);
@@ -238,7 +238,7 @@ public class MenuTests : Play
 		Assert.Equal(0, Engine.ErrorCount);
 	}
 
-	[Fact] // Job 27: failure unlocks nothing; success in the last mission leads to the ending
+	[Fact] // Failure unlocks nothing; success in the last mission leads to the ending
 	public void ResultFailureAndLastMission()
 	{
 		PlayerPrefs.SetInt("MISSION", 9);
@@ -258,7 +258,7 @@ public class MenuTests : Play
 		Assert.Equal(1, PlayerPrefs.GetInt("ENDFLAG"));
 	}
 
-	[Fact] // Job 28
+	[Fact]
 	public void SceneChangeFadesPlacesLoadingAndLoadsOnce()
 	{
 		GameObject prefab = Prefab("Loading", typeof(Loading));

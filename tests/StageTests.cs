@@ -5,7 +5,7 @@ using UnityEngine;
 using Xunit;
 using Object = UnityEngine.Object;
 
-// Jobs 16 to 20 and 22: a stage as its level holds it, started by LoadTerrain(2), played by frames.
+// A stage as its level holds it, started by LoadTerrain(2), played by frames.
 public class StageTests : Play
 {
 	GameObject cam, ui, done, over, overlay, den;

@@ -41,7 +41,7 @@ public class StatusTests : Play
 		Run(0.02f);
 	}
 
-	[Fact] // Job 13
+	[Fact]
 	public void AnimalChoiceAimsTheCameraAndSavesTheAnimal()
 	{
 		PlayerPrefs.SetInt("GAME_TYPE", 1);
@@ -81,7 +81,7 @@ public class StatusTests : Play
 		Assert.Equal(0, Engine.ErrorCount);
 	}
 
-	[Fact] // Job 13: escape animals are 17..34, attackers 0..16, each list wraps
+	[Fact] // Escape animals are 17..34, attackers 0..16, each list wraps
 	public void AnimalListsWrapAround()
 	{
 		Build();
@@ -96,7 +96,7 @@ public class StatusTests : Play
 		Assert.Equal(0, PlayerPrefs.GetInt("SELECT_ANIMAL_CUR"));
 	}
 
-	[Fact] // Job 14
+	[Fact]
 	public void PurchaseUnlocksOnlyWhenCompleted()
 	{
 		Build();
@@ -116,7 +116,7 @@ public class StatusTests : Play
 		Assert.Equal(0, Engine.ErrorCount);
 	}
 
-	[Fact] // Job 15
+	[Fact]
 	public void StatusScreenLevelsUpWithPoints()
 	{
 		PlayerPrefs.SetInt("GAME_TYPE", 3);
@@ -147,7 +147,7 @@ public class StatusTests : Play
 		Assert.Equal(0, Engine.ErrorCount);
 	}
 
-	[Fact] // Job 15: too few points fail and spend nothing
+	[Fact] // Too few points fail and spend nothing
 	public void LevelUpWithTooFewPointsFails()
 	{
 		PlayerPrefs.SetInt("GAME_TYPE", 3);
@@ -164,7 +164,7 @@ public class StatusTests : Play
 		Assert.Contains("MOVE[-]       [ffaa00]Lv1[-]", Text(status[2]));
 	}
 
-	[Fact] // Job 15: the levels of the chosen animal in play
+	[Fact] // The levels of the chosen animal in play
 	public void LevelsRaiseThePlayersInPlay()
 	{
 		PlayerPrefs.SetInt("SELECT_ANIMAL_CUR", 5);
