@@ -19,41 +19,33 @@ public class Drag_Texture : MonoBehaviour
 		// Screen.width/2 is integer division.
 		if(check_screen_width)
 		{
-			var width = Screen.width;
 			tr = guiTexture.pixelInset;
-            tr.width = width;
+            tr.width = Screen.width;
             guiTexture.pixelInset = tr;
 	
-			var x = -Screen.width/2;
-	
 			tr = guiTexture.pixelInset;
-			tr.x = x;
+			tr.x = -Screen.width/2;
 			guiTexture.pixelInset = tr;
 		}
 		else
 		{
 			// A 100-pixel wide inset on a 960-pixel screen becomes 200 wide, and x becomes -100.
-			var width = guiTexture.pixelInset.width * (Screen.width/480.0f);
 			tr = guiTexture.pixelInset;
-			tr.width = width;
+			tr.width = guiTexture.pixelInset.width * (Screen.width/480.0f);
 			guiTexture.pixelInset = tr;
 	
-			var x = -guiTexture.pixelInset.width/2.0f;
-	
 			tr = guiTexture.pixelInset;
-			tr.x = x;
+			tr.x = -guiTexture.pixelInset.width/2.0f;
 			guiTexture.pixelInset = tr;
 		}
 		
-		var height = guiTexture.pixelInset.height * (Screen.height/320.0f);
 		tr = guiTexture.pixelInset;
-		tr.height = height;
+		tr.height = guiTexture.pixelInset.height * (Screen.height/320.0f);
 		guiTexture.pixelInset = tr;
 		
 		// y is scaled by the same vertical factor but not recentred.
-		var y = guiTexture.pixelInset.y * (Screen.height/320.0f);
 		tr = guiTexture.pixelInset;
-		tr.y = y;
+		tr.y = guiTexture.pixelInset.y * (Screen.height/320.0f);
 		guiTexture.pixelInset = tr;
 	}
 }
